@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using Vanguard;
+
+namespace Vanguard
+{
+    public class EriChara : AbstractChara
+    {
+        public static Dictionary<int, ActionState> SUB_MAP = new Dictionary<int, ActionState>();
+
+        public EriChara()
+        {
+            this.Character = CHARACTER.ERI;
+            Form1.addMessage("羽澄えり");
+            Form1.updateMessage();
+
+     
+        }
+
+        static EriChara()
+        {
+            List<String> actList = FileManager.loadActionData(FileManager.CHARA.ERI);
+
+
+            loadActionState(actList, SUB_MAP);
+        }
+
+        public override void refleshData(int pPlayer)
+        {
+           
+            base.refleshData(pPlayer);
+           
+
+        }
+
+
+
+        public override void resetData()
+        {
+            base.resetData();
+           
+        }
+
+        public override ActionState getActionState(int pKey)
+        {
+            ActionState val;
+            SUB_MAP.TryGetValue(pKey, out val);
+
+            if (val != null)
+            {
+                return val;
+            }
+
+            return base.getActionState(pKey);
+
+        }
+
+        public override bool IsSukasiTyakuti(bool pYarare, bool pGuard, bool pOldIsAir)
+        {
+            return base.IsSukasiTyakuti(pYarare, pGuard, pOldIsAir);
+        }
+    }
+}
