@@ -43,8 +43,8 @@ namespace Vanguard
                 {
                     Form1.addMessageLine("未対応のキャラクターです。");
                     isUnsupported = true;
+                    playerList = new AbstractChara[2];
                 }
-                playerList = new AbstractChara[2];
                 return;
             }
             isUnsupported = false;
