@@ -20,7 +20,7 @@ namespace Vanguard
         public int riskTimer = 0;
         public int yuuriTimer;
         public int hankakuTimer;
-        public int hasseifTimer;
+        public int hasseiTimer;
         public int oldCombo;
         public int reverseTimer = 0;
         public bool reverse;
@@ -389,7 +389,7 @@ namespace Vanguard
                         panasi = false;
                         hankakuTeikyou = false;
                         reflectHanKuarai = false;
-                        hasseifTimer = -(Form1._trackValue);
+                        hasseiTimer = -(Form1._trackValue);
 
 
                         if (oldAs != null && !ActionState.ACTION_STATE.JUMP.Equals(oldAs.state))
@@ -410,7 +410,7 @@ namespace Vanguard
                         sukashi = false;
                         hankakuTeikyou = false;
                         reflectHanKuarai = false;
-                        hasseifTimer = -(Form1._trackValue);
+                        hasseiTimer = -(Form1._trackValue);
 
 
 
@@ -438,7 +438,7 @@ namespace Vanguard
 
 
                         getEnemy().hankakuTimer = 0;
-                        hasseifTimer = -(Form1._trackValue);
+                        hasseiTimer = -(Form1._trackValue);
                         break;
 
 
@@ -455,12 +455,12 @@ namespace Vanguard
                                 && !ActionState.ACTION_STATE.SUB_ATTACK.Equals(curAs.state) && !ActionState.ACTION_STATE.SUB_THROW.Equals(curAs.state)
                                 )
                             {
-                                hasseifTimer = -(Form1._trackValue);
+                                hasseiTimer = -(Form1._trackValue);
                             }
                         }
                         else
                         {
-                            hasseifTimer = -(Form1._trackValue);
+                            hasseiTimer = -(Form1._trackValue);
                         }
 
 
@@ -628,7 +628,7 @@ namespace Vanguard
             sukashi = false;
             hankakuTeikyou = false;
             reflectHanKuarai = false;
-            hasseifTimer = -(Form1._trackValue);
+            hasseiTimer = -(Form1._trackValue);
         }
 
         private void countAction(ActionState aAs, ActionState aOldAs)
@@ -732,7 +732,7 @@ namespace Vanguard
         public void setTimers(Boolean pYarare, Boolean pGuard, Boolean pOldIsAir)
         {
 
-            hasseifTimer += Form1._trackValue;
+            hasseiTimer += Form1._trackValue;
 
             if(jumpAfterTimer > 0)
             {

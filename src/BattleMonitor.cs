@@ -104,7 +104,7 @@ namespace Vanguard
 
                 pDefender.BeforeHp = pDefender.OldHp;
                 pAttacker.CurAtkHistory = new AttackHisotry(pDefender.EnemyPlayerNum, atkAs != null ? atkAs.name : "",
-                    pAttacker.hasseifTimer, pAttacker.reverse, pAttacker.atenage, pAttacker.sukashi, pAttacker.panasi, pDefender.reflectHanKuarai);
+                    pAttacker.hasseiTimer, pAttacker.reverse, pAttacker.atenage, pAttacker.sukashi, pAttacker.panasi, pDefender.reflectHanKuarai);
             }
 
             pDefender.Damage = pDefender.BeforeHp - pDefender.Hp;
