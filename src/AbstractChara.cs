@@ -33,7 +33,7 @@ namespace Vanguard
         public int jumpAfterTimer = 0;
         public int sukashiTimer = 0;
 
-        public AttackHisotry CurAtkHistory = null;
+        public AttackHistory CurAtkHistory = null;
 
         public int BeforeHp;
 
@@ -599,7 +599,7 @@ namespace Vanguard
             {
                 if (!getEnemy().isThrow())
                 {
-                        outputCurAtkHisotry();
+                        outputCurAtkHistory();
                 }
             }
 
@@ -607,8 +607,8 @@ namespace Vanguard
             {
                 if (!KATI_STATE.Equals(OldState))
                 {
-                    outputCurAtkHisotry();
-                    getEnemy().outputCurAtkHisotry();
+                    outputCurAtkHistory();
+                    getEnemy().outputCurAtkHistory();
                 }
             }
 
@@ -790,12 +790,12 @@ namespace Vanguard
 
 
 
-        public void outputCurAtkHisotry()
+        public void outputCurAtkHistory()
         {
             if (getEnemy().CurAtkHistory != null)
             {
                 Form1.addMessageLine(getEnemy().CurAtkHistory.ToString());
-                BattleMonitor.CurBattleHisotry.attackHistoryList[enemyPlayerNum].Add(getEnemy().CurAtkHistory);
+                BattleMonitor.CurBattleHistory.attackHistoryList[enemyPlayerNum].Add(getEnemy().CurAtkHistory);
                 getEnemy().CurAtkHistory = null;
             }
         }
@@ -807,7 +807,7 @@ namespace Vanguard
 
         public virtual void resetData()
         {
-            outputCurAtkHisotry();
+            outputCurAtkHistory();
             this.IsDown = false;
             this.IsGuard = false;
             this.IsJump = false;

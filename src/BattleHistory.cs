@@ -4,6 +4,6 @@ namespace Vanguard
 {
     public class BattleHistory
     {
-        public List<AttackHisotry>[] attackHistoryList = { new List<AttackHisotry>(), new List<AttackHisotry>() };
+        public List<AttackHistory>[] attackHistoryList = { new List<AttackHistory>(), new List<AttackHistory>() };
     }
 }

@@ -7,7 +7,7 @@ namespace Vanguard
     {
         public static AbstractChara[] playerList = new AbstractChara[2];
 
-        public static BattleHistory CurBattleHisotry;
+        public static BattleHistory CurBattleHistory;
 
         private static Dictionary<AbstractChara.CHARACTER, Type> CHARA_CLASS_MAP = new Dictionary<AbstractChara.CHARACTER, Type>();
 
@@ -87,8 +87,8 @@ namespace Vanguard
             playerList[0].EnemyPlayerNum = 1;
             playerList[1].EnemyPlayerNum = 0;
 
-            CurBattleHisotry = new BattleHistory();
-            ToukeiData.battleHitoryList.Add(CurBattleHisotry);
+            CurBattleHistory = new BattleHistory();
+            ToukeiData.battleHistoryList.Add(CurBattleHistory);
         }
 
         private static void recordCombo(AbstractChara pAttacker, AbstractChara pDefender)
@@ -103,7 +103,7 @@ namespace Vanguard
                 ActionState atkAs = pAttacker.getActionState(pAttacker.State);
 
                 pDefender.BeforeHp = pDefender.OldHp;
-                pAttacker.CurAtkHistory = new AttackHisotry(pDefender.EnemyPlayerNum, atkAs != null ? atkAs.name : "",
+                pAttacker.CurAtkHistory = new AttackHistory(pDefender.EnemyPlayerNum, atkAs != null ? atkAs.name : "",
                     pAttacker.hasseiTimer, pAttacker.reverse, pAttacker.atenage, pAttacker.sukashi, pAttacker.panasi, pDefender.reflectHanKuarai);
             }
 

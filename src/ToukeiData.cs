@@ -4,7 +4,7 @@ namespace Vanguard
 {
     public static class ToukeiData
     {
-        public static List<BattleHistory> battleHitoryList = new List<BattleHistory>();
+        public static List<BattleHistory> battleHistoryList = new List<BattleHistory>();
 
         public static int reverseRitu = 0;
         public static int nagenukeRitu = 0;

@@ -127,7 +127,7 @@ namespace Vanguard.Tests
 
             tick(MOVE, MOVE, 9000);
             Assert.Contains("1P 2B 発生16ms 2hit 1000ダメージ リバサ" + Environment.NewLine, log());
-            Assert.Equal("1P 2B 発生16ms 2hit 1000ダメージ リバサ", BattleMonitor.CurBattleHisotry.attackHistoryList[0].Single().ToString());
+            Assert.Equal("1P 2B 発生16ms 2hit 1000ダメージ リバサ", BattleMonitor.CurBattleHistory.attackHistoryList[0].Single().ToString());
         }
 
         [Fact]

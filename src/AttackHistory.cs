@@ -3,7 +3,7 @@ using System.Text;
 
 namespace Vanguard
 {
-    public class AttackHisotry
+    public class AttackHistory
     {
         public int playerNum;
         public String name;
@@ -17,7 +17,7 @@ namespace Vanguard
         public bool panasi;
         public bool reflectHanKuarai;
 
-        public AttackHisotry(int pPlayerNum, String pName, int pHasseiTime, bool pReverse, bool pAtenage, bool pSukashi, bool pPanasi, bool pReflectHanKuarai)
+        public AttackHistory(int pPlayerNum, String pName, int pHasseiTime, bool pReverse, bool pAtenage, bool pSukashi, bool pPanasi, bool pReflectHanKuarai)
         {
             this.playerNum = pPlayerNum;
             this.name = pName;
