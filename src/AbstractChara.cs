@@ -337,7 +337,7 @@ namespace Vanguard
         public CountData myCountData = new CountData();
 
 
-        public virtual void refleshData(int pPlayer)
+        public virtual void refreshData(int pPlayer)
         {
 
 

@@ -54,8 +54,8 @@ namespace Vanguard
                 startBattle(chara1, chara2);
             }
 
-            playerList[0].refleshData(0);
-            playerList[1].refleshData(1);
+            playerList[0].refreshData(0);
+            playerList[1].refreshData(1);
 
             for (int i = 0; i < playerList.Length; i++)
             {

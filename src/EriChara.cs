@@ -25,10 +25,10 @@ namespace Vanguard
             loadActionState(actList, SUB_MAP);
         }
 
-        public override void refleshData(int pPlayer)
+        public override void refreshData(int pPlayer)
         {
            
-            base.refleshData(pPlayer);
+            base.refreshData(pPlayer);
            
 
         }
