@@ -284,24 +284,24 @@ namespace Vanguard
 
             foreach (String str in pList)
             {
-                String[] RE_SPLIT = str.Split('\t');
+                String[] columns = str.Split('\t');
 
 
-                if (RE_SPLIT.Length == 6)
+                if (columns.Length == 6)
                 {
 
-                    ActionState.ACTION_STATE_MAP.TryGetValue(RE_SPLIT[3], out actionState);
-                    key = Convert.ToInt32(RE_SPLIT[0], 16);
+                    ActionState.ACTION_STATE_MAP.TryGetValue(columns[3], out actionState);
+                    key = Convert.ToInt32(columns[0], 16);
 
-                    isAuto = "自動" == (RE_SPLIT[2]);
-                    isRisk = "リスクあり" == (RE_SPLIT[4]);
+                    isAuto = "自動" == (columns[2]);
+                    isRisk = "リスクあり" == (columns[4]);
 
-                    ActionState.GUARD_POINT_MAP.TryGetValue(RE_SPLIT[5], out guardPoint);
+                    ActionState.GUARD_POINT_MAP.TryGetValue(columns[5], out guardPoint);
 
 
                     if (!pMap.ContainsKey(key))
                     {
-                        pMap.Add(key, new ActionState(actionState, RE_SPLIT[1], isRisk, isAuto, guardPoint));
+                        pMap.Add(key, new ActionState(actionState, columns[1], isRisk, isAuto, guardPoint));
                     }
                 }
             }
