@@ -194,10 +194,10 @@ namespace Vanguard
 
         public Boolean IsNotUseAirAtk
         {
-            get { return isSukasi; }
-            set { this.isSukasi = value; }
+            get { return isNotUseAirAtk; }
+            set { this.isNotUseAirAtk = value; }
         }
-        private Boolean isSukasi;
+        private Boolean isNotUseAirAtk;
 
 
 
